@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Threading;
+using System.Windows.Forms;
 using Xunit;
 
 namespace LanguageInfo.Tests
@@ -34,6 +35,13 @@ namespace LanguageInfo.Tests
             {
                 File.Delete(path);
             }
+        }
+
+        // What the machine tells of itself, or "" where it has no DMI.
+        private static string Dmi(string fileName)
+        {
+            string path = Path.Combine("/sys/class/dmi/id", fileName);
+            return File.Exists(path) ? File.ReadAllText(path).TrimEnd('\n') : "";
         }
 
         private const string ZhEnTable = "2\r\nzh-CHT\r\nzh-TW\r\nEN\r\nen-GB\r\n";
@@ -82,6 +90,35 @@ namespace LanguageInfo.Tests
         {
             Assert.Equal(PlatformID.Unix, Environment.OSVersion.Platform);
             Assert.Equal("", MyCultureInfo.OsTypeVersion());
+        }
+
+        [Fact]
+        public void DetectOs3264GivesTheAddressWidth()
+        {
+            Assert.Equal(Environment.Is64BitOperatingSystem ? "64" : "32", MyCultureInfo.DetectOs3264());
+        }
+
+        [Fact]
+        public void GetSystemModelNameGivesTheProductName()
+        {
+            Assert.Equal(Dmi("product_name"), MyCultureInfo.GetSystemModelName());
+        }
+
+        [Fact]
+        public void GetManufacturerGivesTheBoardVendorTrimmed()
+        {
+            Assert.Equal(Dmi("board_vendor").Trim(), MyCultureInfo.GetManufacturer());
+        }
+
+        [Fact]
+        public void ManufacturerCheckClosesTheFormsOfAnotherBoardMaker()
+        {
+            using (Form form = new Form())
+            {
+                form.Show();
+                MyCultureInfo.ManufacturerCheck();
+                Assert.Equal(Dmi("board_vendor").Trim().ToLower() != "gigabyte", !form.Visible);
+            }
         }
     }
 }

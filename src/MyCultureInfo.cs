@@ -235,9 +235,9 @@ namespace LanguageInfo
 
                 FileStream fs = new FileStream(FileName, FileMode.Open, FileAccess.Read);
                 BinaryReader br = new BinaryReader(fs);
-                // The whole file is read as one block and decoded as UTF-8 before it is split on
-                // CRLF.
-                string[] rStr = ReadText(Encoding.UTF8.GetString(br.ReadBytes((int)fileData.Length)));
+                // The whole file is read as one block and decoded as UTF-8, its byte order mark
+                // dropped, before it is split on CRLF.
+                string[] rStr = ReadText(Encoding.UTF8.GetString(br.ReadBytes((int)fileData.Length)).TrimStart('\uFEFF'));
 
                 fs.Close();
                 return rStr;

@@ -64,6 +64,8 @@ namespace LanguageInfo.Tests
         public void Table2CultureInfoMapsTheParentNameIgnoringCase()
         {
             InCulture("zh-TW", () => Assert.Equal("zh-TW", Table(ZhEnTable, "fr-FR")));
+            // A table saved with a UTF-8 byte order mark.
+            InCulture("zh-TW", () => Assert.Equal("zh-TW", Table("\uFEFF" + ZhEnTable, "fr-FR")));
             InCulture("en-US", () => Assert.Equal("en-GB", Table(ZhEnTable, "fr-FR")));
         }
 

@@ -74,8 +74,7 @@ namespace LanguageInfo
                             break;
 
                         case 10:
-                            string s = OS.Version.Revision.ToString();
-                            if (s == "2222A")
+                            if (OS.Version.Revision.ToString() == "2222A")
                             {
                                 OSName = "Win98SE";
                             }
@@ -260,9 +259,9 @@ namespace LanguageInfo
                 // leftover lines are dropped: 8 lines with "2" first give 3 rows, and the last
                 // line is unused. A null array, a non-numeric first line or a count of 0 throws
                 // here and ends up returning null.
-                int FCount = int.Parse(strSi[0].ToString());
+                int FCount = int.Parse(strSi[0]);
                 int strFirst = 1;
-                string[,] strArray = new string[(strSi.Length - 1) / (FCount), FCount];
+                string[,] strArray = new string[(strSi.Length - 1) / FCount, FCount];
                 for (int i1 = 0; i1 < (strSi.Length - 1) / FCount; i1++)
                 {
                     for (int j1 = 0; j1 < FCount; j1++)

@@ -251,7 +251,7 @@ namespace LanguageInfo
         /// 將一維陣列資料轉成兩維陣列。
         /// </summary>
         /// <returns>傳回字串兩維陣列資料。</returns>
-        private static string[,] Array1ToArrayX(string[] strSi)
+        private static string[,] Array1ToArrayX(string[] strLines)
         {
             try
             {
@@ -259,14 +259,14 @@ namespace LanguageInfo
                 // leftover lines are dropped: 8 lines with "2" first give 3 rows, and the last
                 // line is unused. A null array, a non-numeric first line or a count of 0 throws
                 // here and ends up returning null.
-                int FCount = int.Parse(strSi[0]);
+                int FCount = int.Parse(strLines[0]);
                 int strFirst = 1;
-                string[,] strArray = new string[(strSi.Length - 1) / FCount, FCount];
-                for (int i1 = 0; i1 < (strSi.Length - 1) / FCount; i1++)
+                string[,] strArray = new string[(strLines.Length - 1) / FCount, FCount];
+                for (int i1 = 0; i1 < (strLines.Length - 1) / FCount; i1++)
                 {
                     for (int j1 = 0; j1 < FCount; j1++)
                     {
-                        strArray[i1, j1] = strSi[strFirst++];
+                        strArray[i1, j1] = strLines[strFirst++];
                     }
                 }
                 return strArray;
